@@ -105,18 +105,19 @@ namespace ExcelLikeArrowmoving
 					else if(e.KeyCode==Keys.Right && Control.ModifierKeys==Keys.Control)
 					{
 						string strRight=CurrentCell.Renderer.ControlText.Substring((tb.SelectionStart),(length-tb.SelectionStart));
-						// IndexOf returns -1 when no space follows, giving SelectionStart-1.
+						// The search starts past the caret, so a space right at it is skipped, and
+						// with no space after the caret it goes to the end of the text.
 						// Example: "ab cd" with caret at 1 finds the space at offset 1, so
 						// position is 2.
-						position=strRight.IndexOf(" ")+tb.SelectionStart;
+						int space=strRight.IndexOf(" ",Math.Min(1,strRight.Length));
+						position=space<0 ? length : space+tb.SelectionStart;
 						e.Handled=true;
 					}
 					else if(e.KeyCode==Keys.Left && Control.ModifierKeys==Keys.Control)
 					{
 						string strLeft=CurrentCell.Renderer.ControlText.Substring(0,tb.SelectionStart);
-						// No space to the left gives -1, so the caret is left unchanged but the
-						// key is already marked handled.
-						position=strLeft.LastIndexOf(" ");
+						// No space to the left puts the caret at the start of the text.
+						position=Math.Max(0,strLeft.LastIndexOf(" "));
 						e.Handled=true;
 					}
 					else if(e.KeyCode==Keys.Right && tb.SelectionStart>=length)
