@@ -77,6 +77,8 @@ public class FormTests : IDisposable
 	{
 		Assert.Equal("1,2 editing 0",Keys("Right"));
 		Assert.Equal("2,2 editing 10",Keys("Down"));
+		Assert.Equal("2,3 editing 0",Keys("Right"));
+		Assert.Equal("2,2 editing 10",Keys("Left"));
 		Assert.Equal("2,1 editing 0",Keys("Left"));
 		Xdotool("type xy");
 		Assert.Equal("3,1 editing 0",Keys("Return"));
