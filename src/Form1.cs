@@ -193,12 +193,13 @@ namespace ExcelLikeArrowmoving
 		{
 			// Any move to another cell returns to cell-to-cell mode.
 			flag=1;
-		}
-		private void gridControl1_CurrentCellMoving(object sender, GridCurrentCellMovingEventArgs e)
-		{
 			// Every cell the grid moves to is put into edit mode, so keystrokes in flag 1 mode
 			// still arrive with IsEditing set.
 			gridControl1.CurrentCell.BeginEdit();
+		}
+		private void gridControl1_CurrentCellMoving(object sender, GridCurrentCellMovingEventArgs e)
+		{
+			// The edit starts once the cell has moved, in gridControl1_CurrentCellMoved.
 		}
 	}
 }

@@ -145,12 +145,9 @@ namespace Syncfusion.Windows.Forms.Grid
 				return;
 			if(CurrentCellMoving!=null)
 				CurrentCellMoving(this,new GridCurrentCellMovingEventArgs());
-			bool editing=currentCell.IsEditing;
 			currentCell.EndEdit();
 			currentCell.RowIndex=row;
 			currentCell.ColIndex=col;
-			if(editing)
-				currentCell.BeginEdit();
 			Invalidate();
 			if(CurrentCellMoved!=null)
 				CurrentCellMoved(this,new GridCurrentCellMovedEventArgs());
