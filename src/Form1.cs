@@ -104,7 +104,7 @@ namespace ExcelLikeArrowmoving
 						position=CurrentCell.Renderer.ControlText.Length;
 					else if(e.KeyCode==Keys.Right && Control.ModifierKeys==Keys.Control)
 					{
-						string strRight=CurrentCell.Renderer.ControlText.Substring((tb.SelectionStart),(length-tb.SelectionStart));
+						string strRight=CurrentCell.Renderer.ControlText.Substring(tb.SelectionStart,length-tb.SelectionStart);
 						// The search starts past the caret, so a space right at it is skipped, and
 						// with no space after the caret it goes to the end of the text.
 						// Example: "ab cd" with caret at 1 finds the space at offset 1, so
